@@ -3,7 +3,6 @@ using System.IO.IsolatedStorage;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Security.Cryptography;
 

@@ -10,6 +10,7 @@ namespace CaliforniaRoll
         public Title()
         {
             InitializeComponent();
+            this.HighScoreText.Text = HighScore._highestScore;
         }
 
         private void StartButton_Click(object sender, RoutedEventArgs e)

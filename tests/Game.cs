@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Net;
+using System.Net.Sockets;
+using SilverlightHost;
+using Xunit;
+
+// The host drives static state (the frame event, the dispatcher, the stored high score): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CaliforniaRoll.Tests
+{
+    /// <summary>Starts the program through the host on a free loopback port, from no stored high score.</summary>
+    public abstract class Game : IDisposable
+    {
+        protected Game() { StoreHighScore(null); }
+
+        public void Dispose() { StoreHighScore(null); }
+
+        protected static PluginHost Start()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return new PluginHost(new Uri($"http://localhost:{port}/CaliforniaRoll.xap"));
+        }
+
+        /// <summary>Runs the commands, one a line, and returns what the program printed.</summary>
+        protected static string Run(PluginHost host, string commands)
+        {
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                foreach (string line in commands.Split('\n'))
+                {
+                    host.Run(line);
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
+        /// <summary>Writes the stored high score as the game keeps it, or removes it for null.</summary>
+        protected static void StoreHighScore(string text)
+        {
+            using IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
+            store.DeleteFile(HighScore._fileName);
+            if (text != null)
+            {
+                using var writer = new StreamWriter(store.CreateFile(HighScore._fileName));
+                writer.WriteLine(text);
+            }
+        }
+    }
+}
