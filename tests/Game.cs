@@ -14,6 +14,9 @@ namespace CaliforniaRoll.Tests
     /// <summary>Starts the program through the host on a free loopback port, from no stored high score.</summary>
     public abstract class Game : IDisposable
     {
+        /// <summary>A round with a click while the roll is at 550, then the 60 frames to GameOver.</summary>
+        protected const string HitRound = "press StartButton\ntick 119\nclick 300 300\ntick 61\nshow";
+
         protected Game() { StoreHighScore(null); }
 
         public void Dispose() { StoreHighScore(null); }

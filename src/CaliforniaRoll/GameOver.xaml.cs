@@ -55,6 +55,10 @@ namespace CaliforniaRoll
             {
                 this.GameOver01Image.Visibility = System.Windows.Visibility.Collapsed;
             }
+            if (IsNewHighScore)
+            {
+                this.NewHighScoreText.Visibility = System.Windows.Visibility.Visible;
+            }
         }
     }
 }
