@@ -31,7 +31,7 @@ namespace CaliforniaRoll
 
         private void HighScoreButton_Click(object sender, RoutedEventArgs e)
         {
-            
+            this.PostingForm.GetHighScore();
         }
     }
 }

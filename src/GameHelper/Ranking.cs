@@ -115,6 +115,7 @@ namespace GameHelper
         public Ranking()
         {
             client.UploadStringCompleted += new UploadStringCompletedEventHandler(client_UploadStringCompleted);
+            client.BaseAddress = Application.Current.Host.Source.AbsoluteUri;
         }
 
         /// <summary>
