@@ -15,7 +15,7 @@ namespace CaliforniaRoll.Tests
     public abstract class Game : IDisposable
     {
         /// <summary>A round with a click while the roll is at 550, then the 60 frames to GameOver.</summary>
-        protected const string HitRound = "press StartButton\ntick 119\nclick 300 300\ntick 61\nshow";
+        protected const string HitRound = "press StartButton\ntick 119\nclick 300 300\ntick 61";
 
         protected Game() { StoreHighScore(null); }
 

@@ -17,7 +17,7 @@ namespace CaliforniaRoll.Tests
             Assert.Contains("DataGridRanking DataGrid Visible Rank | Name | Score at (0, 0)\n      | 1 | Bob | 0\n    ButtonClose", first);
             Assert.Contains("PostingForm FormPostingHighScore Collapsed", Run(host, "press ButtonClose\nshow"));
 
-            string second = Run(host, "press BtnToTitle\n" + HitRound.Replace("\nshow", "") + "\ntype TextName Alice\npress BtnSubmit\ntick 30\nshow");
+            string second = Run(host, "press BtnToTitle\n" + HitRound + "\ntype TextName Alice\npress BtnSubmit\ntick 30\nshow");
             Assert.Contains("      | 1 | Alice | 100\n      | 2 | Bob | 0\n", second);
         }
 

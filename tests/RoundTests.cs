@@ -49,12 +49,12 @@ namespace CaliforniaRoll.Tests
             StoreHighScore("100");
             using (var host = Start())
             {
-                Assert.Contains("NewHighScoreText TextBlock Collapsed", Run(host, HitRound));
+                Assert.Contains("NewHighScoreText TextBlock Collapsed", Run(host, HitRound + "\nshow"));
             }
             StoreHighScore("50");
             using (var host = Start())
             {
-                Assert.Contains("NewHighScoreText TextBlock Visible", Run(host, HitRound));
+                Assert.Contains("NewHighScoreText TextBlock Visible", Run(host, HitRound + "\nshow"));
             }
             using (var host = Start())
             {
