@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using SilverlightHost;
 using Xunit;
 
@@ -16,6 +17,10 @@ namespace CaliforniaRoll.Tests
     {
         /// <summary>A round with a click while the roll is at 550, then the 60 frames to GameOver.</summary>
         protected const string HitRound = "press StartButton\ntick 119\nclick 300 300\ntick 61";
+
+        // The test runs on a pool thread that sleeps between frames, and WebClient holds another while it
+        // waits: with the pool's minimum of one thread a core, an answer could wait half a second for a new one.
+        static Game() { ThreadPool.SetMinThreads(8, 8); }
 
         protected Game() { StoreHighScore(null); }
 
