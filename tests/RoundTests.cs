@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 namespace CaliforniaRoll.Tests
@@ -46,6 +47,18 @@ namespace CaliforniaRoll.Tests
         [Fact]
         public void TheHighScoreIsSavedOnlyWhenBeatenAndReadBackAtTheNextStart()
         {
+            // The stored "10,000" still parses where numbers group with dots.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using var host = Start();
+                Assert.StartsWith("GameOver\n", Run(host, HitRound + "\nshow"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             StoreHighScore("100");
             using (var host = Start())
             {

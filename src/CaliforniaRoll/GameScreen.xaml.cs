@@ -351,8 +351,8 @@ namespace CaliforniaRoll
                     // score starts at 0 and only grows by 100, so the cast keeps its value.
                     uint i_score = (uint)score;
                     // The stored high score is text with comma grouping, e.g. "1,200".
-                    // AllowThousands lets it parse back to 1200.
-                    uint highscore = uint.Parse(HighScore._highestScore, NumberStyles.AllowThousands);
+                    // AllowThousands with the invariant culture lets it parse back to 1200.
+                    uint highscore = uint.Parse(HighScore._highestScore, NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
                     if (i_score > highscore)
                     {
                         // "N0" with the invariant culture groups by commas and drops decimals:

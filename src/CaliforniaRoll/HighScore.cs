@@ -49,8 +49,8 @@ namespace CaliforniaRoll
         }
 
         /// <summary>
-        /// Loads the saved score, falling back to "10,000" when the file is empty or storage
-        /// throws; must run before WriteOutHighScore can reach storage.
+        /// Loads the saved score, falling back to "10,000" when the file is empty, or to the score
+        /// kept in memory when storage throws; must run before WriteOutHighScore can reach storage.
         /// </summary>
         public static string ReadHighScore()
         {
@@ -87,7 +87,7 @@ namespace CaliforniaRoll
             {
                 // dummy glorified score
                 IsIsolatedStorageEnabled = false;
-                _highestScore = DefaultValue;
+                _highestScore = dummy;
             }
             return _highestScore;
         }
