@@ -131,7 +131,7 @@ namespace CaliforniaRoll
         //---------------------------------------------------------
         // ステージ開始時の初期化と挨拶
         //---------------------------------------------------------
-        private void InitializeBall()
+        private void InitializeStage()
         {
             // Begun once per round, from the first frame of the Start state.
             StartStoryBoard.Begin();
@@ -140,7 +140,7 @@ namespace CaliforniaRoll
         //---------------------------------------------------------
         // ステージ終了時の終了の挨拶と後始末
         //---------------------------------------------------------
-        private void UnInitializeBall()
+        private void UnInitializeStage()
         {
         }
 
@@ -162,7 +162,7 @@ namespace CaliforniaRoll
             status = Status.Start;
         }
 
-        private void ToBeGamimg()
+        private void ToBeGaming()
         {
             substatus = 0;
             status = Status.Gaming;
@@ -371,7 +371,7 @@ namespace CaliforniaRoll
             {
                 if (substatus == 0)
                 {
-                    InitializeBall();
+                    InitializeStage();
                 }
 
                 ++substatus;
@@ -379,7 +379,7 @@ namespace CaliforniaRoll
                 // Gameplay starts 60 frames after the start storyboard begins.
                 if (substatus == 60)
                 {
-                    ToBeGamimg();
+                    ToBeGaming();
                 }
             }
         }
