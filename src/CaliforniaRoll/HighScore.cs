@@ -11,7 +11,7 @@ namespace CaliforniaRoll
     public class HighScore
     {
         private const string DefaultValue = "10,000";
-        private static string dummy = DefaultValue;
+        private static string scoreInMemory = DefaultValue;
         /// <summary>
         /// Stays false until ReadHighScore succeeds, so writes before a successful read go only to
         /// the in-memory field.
@@ -44,7 +44,7 @@ namespace CaliforniaRoll
             }
             else
             {
-                dummy = _highestScore;
+                scoreInMemory = _highestScore;
             }
         }
 
@@ -85,9 +85,9 @@ namespace CaliforniaRoll
             }
             catch
             {
-                // dummy glorified score
+                // falls back to the score kept in memory
                 IsIsolatedStorageEnabled = false;
-                _highestScore = dummy;
+                _highestScore = scoreInMemory;
             }
             return _highestScore;
         }

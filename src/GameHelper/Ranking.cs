@@ -157,14 +157,14 @@ namespace GameHelper
                 if (resultList.Count==1 && resultList[0].resultcode=="OK")
                 {
 
-                    var rankings = from bbs_response in doc.Descendants("ranking")
+                    var rankings = from ranking_entry in doc.Descendants("ranking")
                                    select new RankingData
                                    {
                                        Rank = temprank++,
-                                       date = (string)bbs_response.Attribute("date"),
-                                       Name = (string)bbs_response.Attribute("name"),
-                                       Score = String.Format("{0}",uint.Parse((string)bbs_response.Attribute("score")).ToString("N0", CultureInfo.InvariantCulture)),
-                                       host = (string)bbs_response.Attribute("host")
+                                       date = (string)ranking_entry.Attribute("date"),
+                                       Name = (string)ranking_entry.Attribute("name"),
+                                       Score = String.Format("{0}",uint.Parse((string)ranking_entry.Attribute("score")).ToString("N0", CultureInfo.InvariantCulture)),
+                                       host = (string)ranking_entry.Attribute("host")
                                    };
 
                     List<RankingData> rankingList = rankings.ToList<RankingData>();

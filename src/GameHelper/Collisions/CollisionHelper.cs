@@ -70,20 +70,20 @@ namespace GameHelper.Collisions
 
         public static bool IsHitCircles(CollisionCircle a, CollisionCircle b)
         {
-            double bairitsu = a.radius + b.radius;
+            double radiusSum = a.radius + b.radius;
             double opx = a.position.X + a.Owner.position.X - (b.position.X + b.Owner.position.X);
             double opy = a.position.Y + a.Owner.position.Y - (b.position.Y + b.Owner.position.Y);
 
             // This quick reject covers only positive offsets. A negative offset falls through to
             // the exact test, which still decides correctly.
-            if (opx > bairitsu || opy > bairitsu)
+            if (opx > radiusSum || opy > radiusSum)
             {
                 return false;
             }
 
             // Touching counts as a hit: radii 10+10 with offset (12,16) gives 144+256 = 400 <=
             // 400.
-            if (opx * opx + opy * opy <= bairitsu * bairitsu)
+            if (opx * opx + opy * opy <= radiusSum * radiusSum)
             {
                 return true;
             }

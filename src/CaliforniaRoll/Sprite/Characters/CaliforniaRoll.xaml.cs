@@ -12,11 +12,11 @@ namespace CaliforniaRoll.Sprite.Characters
         private double drawPosY;
         private double drawPosX;
 
-        public CaliforniaRoll(Model.Characters.CaliforniaRoll Reimu)
+        public CaliforniaRoll(Model.Characters.CaliforniaRoll model)
         {
             InitializeComponent();
             // Each OnMoved from the model moves this sprite.
-            Reimu.Moved += new EventHandler(_model_moved);
+            model.Moved += new EventHandler(_model_moved);
 
             // Half the control size is taken off, so the model position marks the sprite's centre.
             // The sizes are read after InitializeComponent, so the XAML values apply.
@@ -24,10 +24,10 @@ namespace CaliforniaRoll.Sprite.Characters
             drawPosX = -0.5 * this.Width;
 
             //自分のスプライトを教えておきます
-            Reimu.usercontrol = this;
+            model.usercontrol = this;
 
             // The sprite is placed once here so it is right before the first move.
-            SetProperty(Reimu);
+            SetProperty(model);
 
         }
 
@@ -36,10 +36,10 @@ namespace CaliforniaRoll.Sprite.Characters
             SetProperty((Model.Characters.CaliforniaRoll)sender);
         }
 
-        private void SetProperty(Model.Characters.CaliforniaRoll Reimu)
+        private void SetProperty(Model.Characters.CaliforniaRoll model)
         {
-            this.SetValue(Canvas.LeftProperty, Reimu.position.X + drawPosX);
-            this.SetValue(Canvas.TopProperty, Reimu.position.Y + drawPosY);
+            this.SetValue(Canvas.LeftProperty, model.position.X + drawPosX);
+            this.SetValue(Canvas.TopProperty, model.position.Y + drawPosY);
         }
     }
 }
