@@ -17,7 +17,7 @@ namespace CaliforniaRoll
             set
             {
                 score = value;
-                PostingForm.Score = ScoreText.Text = string.Format("{0}", score.ToString("N0", CultureInfo.InvariantCulture));
+                PostingForm.Score = ScoreText.Text = score.ToString("N0", CultureInfo.InvariantCulture);
             }
         }
 

@@ -348,16 +348,14 @@ namespace CaliforniaRoll
 
                     //---------------グットスコー!---------------
                     gameover.Score = score;
-                    // score starts at 0 and only grows by 100, so the cast keeps its value.
-                    uint i_score = (uint)score;
                     // The stored high score is text with comma grouping, e.g. "1,200".
                     // AllowThousands with the invariant culture lets it parse back to 1200.
                     uint highscore = uint.Parse(HighScore._highestScore, NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
-                    if (i_score > highscore)
+                    if (score > highscore)
                     {
                         // "N0" with the invariant culture groups by commas and drops decimals:
                         // 1200 becomes "1,200".
-                        HighScore._highestScore = string.Format("{0}", score.ToString("N0", CultureInfo.InvariantCulture));
+                        HighScore._highestScore = score.ToString("N0", CultureInfo.InvariantCulture);
                         // Saved only when the score is strictly higher. A tie does not rewrite it.
                         HighScore.WriteOutHighScore();
                         gameover.IsNewHighScore = true;
@@ -502,7 +500,7 @@ namespace CaliforniaRoll
             //再生終了時は
             _mediaElement.MediaEnded += new RoutedEventHandler(me_MediaEnded);
             //画面に追加して
-            this.LayoutRoot.Children.Add(_mediaElement as UIElement);
+            this.LayoutRoot.Children.Add(_mediaElement);
             //例外発生時は
             _mediaElement.MediaFailed += new EventHandler<ExceptionRoutedEventArgs>(me_MediaFailed);
             //再生する

@@ -163,7 +163,7 @@ namespace GameHelper
                                        Rank = temprank++,
                                        date = (string)ranking_entry.Attribute("date"),
                                        Name = (string)ranking_entry.Attribute("name"),
-                                       Score = String.Format("{0}",uint.Parse((string)ranking_entry.Attribute("score")).ToString("N0", CultureInfo.InvariantCulture)),
+                                       Score = uint.Parse((string)ranking_entry.Attribute("score")).ToString("N0", CultureInfo.InvariantCulture),
                                        host = (string)ranking_entry.Attribute("host")
                                    };
 
